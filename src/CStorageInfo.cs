@@ -1,0 +1,129 @@
+using System;
+using System.Xml;
+
+namespace zalvero.Common.Components.Utilities.Storage
+{
+    /////////////////////////////////// CStorageInfo ////////////////////////////////////
+    // Used by classes that read or write info how how to access this measurement
+    public class CStorageInfo : zalvero.Common.Components.Utilities.Storage.CStorageRoot
+    {
+
+        // Serialize all nodes of document to XML
+        protected unsafe static void SerializeNode(zalvero.Common.Components.Utilities.Storage.CStorageNode pNode, Int64 iPId, Int64* piNextId, XmlTextWriter pXTW)
+        {
+            // Writes the nodes as a flat list of Nx elements in pre-order. Each one carries its
+            // own Id (I) and its parent's Id (P), so the reader can rebuild the tree from them.
+            if (null != pNode)
+            {
+                // Remember a Id that is unique within this XML-document for each node.
+                *piNextId += 1;
+                // Ids come from a shared counter, so they stay unique across the whole document.
+                // Example: if the counter starts at 0, the root gets 1, its first child 2, that
+                // child's first child 3.
+                Int64 iId = *piNextId;
+
+                // Write node element <Nx>
+                pXTW.WriteStartElement("", "Nx", null);
+
+                // Write changed by guardian flag <CG>
+                if (pNode.HasChangedByGuardian)
+                {
+                    Boolean bChangedByGuardian = pNode.ChangedByGuardian;
+                    pXTW.WriteElementString("CG", bChangedByGuardian.ToString());
+                }
+
+                // Write node type <T>
+                if ( ENodeType.unknown != pNode.Type)
+                {
+                    Int32 iTypeValue = (Int32)pNode.Type;
+                    pXTW.WriteElementString("T", iTypeValue.ToString());
+                }
+
+                // Write node Id <I>
+                if ( 0 <= iId)
+                {
+                    Int64 iIdValue = iId;
+                    pXTW.WriteElementString("I", iIdValue.ToString());
+                }
+
+                // Write parent node Id <P>, a negative Id means no parent exists (root node)
+                if (0 <= iPId)
+                {
+                    Int64 iPIdValue = iPId;
+                    pXTW.WriteElementString("P", iPIdValue.ToString());
+                }
+
+                // An optional name, human readable <N>
+                if ( pNode.HasName)
+                {
+                    pXTW.WriteElementString("N", pNode.Name);
+                }
+                
+                // Optional path <F>
+                if ( pNode.HasPath )
+                {
+                    pXTW.WriteElementString("F", pNode.Path);
+                }
+
+                // Optional File access type <FA>
+                if ( pNode.HasFileAccessType )
+                {
+                    Int32 iTypeValue = (Int32)pNode.FileAccessType;
+                    pXTW.WriteElementString("FA", iTypeValue.ToString());
+                }
+
+                // Optional GUID <H>
+                if ( pNode.HasMeasID )
+                {
+                    pXTW.WriteElementString("H", pNode.MeasID.Serialize());
+                }
+
+                // Optional Starttime <S>
+                if ( pNode.HasStartTime )
+                {
+                    DateTime dt = pNode.StartTime;
+                    pXTW.WriteElementString("S", CStorageNode.StringFromDmTime(dt));
+                }
+
+                // Optional Endtime <E>
+                if ( pNode.HasEndTime )
+                {
+                    DateTime dt = pNode.EndTime;
+                    pXTW.WriteElementString("E", CStorageNode.StringFromDmTime(dt));
+                }
+
+                // Optional TriggerName <TN>
+                if ( pNode.HasTriggerName )
+                {
+                    pXTW.WriteElementString("TN", pNode.TriggerName);
+                }
+
+                // Optional TriggerEvent <TE>
+                if ( pNode.HasTriggerNumber )
+                {
+                    Int32 iTriggerEvent = pNode.TriggerNumber;
+                    pXTW.WriteElementString("TE", iTriggerEvent.ToString());
+                }
+                // End Element <Nx>
+                pXTW.WriteEndElement();
+
+                // Write subnodes, examine all children
+                int i=0;
+                // The count is read again on each pass, so the loop sees children added or removed
+                // during serialization.
+                if (0 < pNode.Children.Count)
+                {
+                    do
+                    {
+                        zalvero.Common.Components.Utilities.Storage.CStorageNode pChild = pNode.Children[i];
+                        if (null != pChild )
+                        {
+                            SerializeNode(pChild, iId, piNextId, pXTW);
+                        }
+                        i++;
+                    } while (i < pNode.Children.Count);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using zalvero.Common.Components.Utilities.Storage.Internal;
+
+namespace zalvero.Common.Components.Utilities.Storage
+{
+    /////////////////////////////////// CStorageInfoReader ////////////////////////////////////
+    // Used by classes that read  info how how to access a measurement
+    public class CStorageInfoReader : zalvero.Common.Components.Utilities.Storage.CStorageInfo
+    {
+        /// <summary>
+        /// Waits 40 ms by default. The delegate fills the tree from the file.
+        /// </summary>
+        public EReadResult Read()
+        {
+            EReadResult eRead = EReadResult.error;
+            eRead = Storage.Internal.CFileIORead.Read(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), 40);
+            return eRead;
+        }
+
+        public EReadResult Read( int TimeoutInMS)
+        {
+            EReadResult eRead = EReadResult.error;
+            eRead = Storage.Internal.CFileIORead.Read(m_strFileName, new Internal.ReadWriteNodes(ReadNodes),TimeoutInMS);
+            return eRead;
+        }
+
+        /// <summary>
+        /// Reads through a temporary copy with extension ".~rd".
+        /// </summary>
+        public EReadResult CopyRead()
+        {
+            EReadResult eRead = EReadResult.error;
+            string strExtension_CopyReadTmpFile = Extension_CopyReadTmpFile;
+            eRead = Storage.Internal.CFileIORead.CopyRead(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), strExtension_CopyReadTmpFile, 40 );
+            return eRead;
+        }
+
+        public EReadResult CopyRead(int TimeoutInMS)
+        {
+            EReadResult eRead = EReadResult.error;
+            string strExtension_CopyReadTmpFile = Extension_CopyReadTmpFile;
+            eRead = Storage.Internal.CFileIORead.CopyRead(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), strExtension_CopyReadTmpFile, TimeoutInMS);
+            return eRead;
+        }
+
+        /// <summary>
+        /// Makes the protected Exists check public.
+        /// </summary>
+        public new Boolean Exists
+        {
+            get
+            {
+                return base.Exists;
+            }
+        }
+    }
+}
