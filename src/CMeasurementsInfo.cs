@@ -9,6 +9,46 @@ namespace zalvero.Common.Components.Utilities.Storage
     // Used by classes that read or write info how how to access this measurement
     public class CMeasurementsInfo : zalvero.Common.Components.Utilities.Storage.CStorageRoot
     {
+        // Read all measurements and their folders from XML file
+        protected void ReadNodes(FileStream fs)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(fs);
+
+            CStorageNode pRoot = new CStorageNode();
+            foreach (XmlNode xMeasurements in doc["zalveroMeasurement"]["Measurements"].ChildNodes)
+            {
+                if ("CG" == xMeasurements.Name) pRoot.ChangedByGuardian = Boolean.Parse(xMeasurements.InnerText);
+                if ("Mx" != xMeasurements.Name) continue;
+
+                CStorageNode pChild = new CStorageNode();
+                pChild.Type = ENodeType.measure;
+                foreach (XmlNode x in xMeasurements.ChildNodes)
+                {
+                    switch (x.Name)
+                    {
+                        case "CG": pChild.ChangedByGuardian = Boolean.Parse(x.InnerText); break;
+                        case "H": pChild.MeasID = CMeasID.Deserialize(x.InnerText); break;
+                        case "N": pChild.Name = x.InnerText; break;
+                        case "F": pChild.Path = x.InnerText; break;
+                        case "Dx":
+                            // Folders
+                            foreach (XmlNode xD in x.ChildNodes)
+                            {
+                                if ("D" != xD.Name) continue;
+                                CStorageNode pChildOfChild = new CStorageNode();
+                                pChildOfChild.Type = ENodeType.folder;
+                                pChildOfChild.Path = xD.InnerText;
+                                pChild.Children.Add(pChildOfChild);
+                            }
+                            break;
+                    }
+                }
+                pRoot.Children.Add(pChild);
+            }
+            Root = pRoot;
+        }
+
         // Write all nodes to XML file
         protected void WriteNodes(FileStream fs)
         {

@@ -7,6 +7,11 @@ namespace zalvero.Common.Components.Utilities.Storage
     // Used by classes that read  info how how to access a measurement
     public class CMeasurementsInfoReader : zalvero.Common.Components.Utilities.Storage.CMeasurementsInfo
     {
+        public CMeasurementsInfoReader(String strFileName)
+        {
+            m_strFileName = strFileName;
+        }
+
         // Opens an XML-file with storage information
         public EReadResult Read()
         {

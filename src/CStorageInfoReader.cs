@@ -7,6 +7,11 @@ namespace zalvero.Common.Components.Utilities.Storage
     // Used by classes that read  info how how to access a measurement
     public class CStorageInfoReader : zalvero.Common.Components.Utilities.Storage.CStorageInfo
     {
+        public CStorageInfoReader(String strFileName)
+        {
+            m_strFileName = strFileName;
+        }
+
         /// <summary>
         /// Waits 40 ms by default. The delegate fills the tree from the file.
         /// </summary>

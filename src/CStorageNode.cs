@@ -20,6 +20,11 @@ namespace zalvero.Common.Components.Utilities.Storage
         private zalvero.Common.Components.Utilities.Storage.CStorageNodeList m_plistChildren;    // List of
 //                                              //children nodes that belong to this node
 
+        public CStorageNode()
+        {
+            m_plistChildren = new zalvero.Common.Components.Utilities.Storage.CStorageNodeList(this);
+        }
+
         public zalvero.Common.Components.Utilities.Storage.CStorageNode Parent
         {
             get

@@ -47,5 +47,34 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
 
             return fs;
         }
+
+        // Find any file beside the given one, whose access rights a new file may take, or null
+        public static String HackFindFileNameACLTemplate(String strFileName)
+        {
+            try
+            {
+                String strFullName = Path.GetFullPath(strFileName);
+                foreach (String strFile in Directory.GetFiles(Path.GetDirectoryName(strFullName)))
+                {
+                    if (strFile != strFullName) return strFile;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return null;
+        }
+
+        // Create a new file for exclusive reading and writing with the access rights of the template
+        // file, if there is one: on Unix these are its file mode
+        public static FileStream CreateNewFromTemplateFile(String strFileName, String strFileNameACLTemplate)
+        {
+            FileStream fs = new FileStream(strFileName, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, 1024 * 4, FileOptions.WriteThrough);
+            if (!OperatingSystem.IsWindows() && File.Exists(strFileNameACLTemplate))
+            {
+                File.SetUnixFileMode(fs.SafeFileHandle, File.GetUnixFileMode(strFileNameACLTemplate));
+            }
+            return fs;
+        }
     }
 }
