@@ -86,7 +86,6 @@ namespace zalvero.Common.Components.Utilities.Storage
             Root = pRoot;
         }
 
-
         // Serialize all nodes of document to XML
         protected unsafe static void SerializeNode(zalvero.Common.Components.Utilities.Storage.CStorageNode pNode, Int64 iPId, Int64* piNextId, XmlTextWriter pXTW)
         {
