@@ -156,6 +156,8 @@ namespace zalvero.Common.Components.Utilities.Storage
                 }
                 catch (Exception)
                 {
+                    // A failed flush fails the write
+                    throw;
                 }
             }
         }

@@ -43,7 +43,7 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
 
             }
             // Well, tried hard enough...
-            while (1024 * 1024 > nPostIdx++);
+            while (nTrails > ++nPostIdx);
 
             return fs;
         }

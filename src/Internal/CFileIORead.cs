@@ -59,7 +59,7 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
             {
                 EReadResult eRet = Read(strFileName, delegate(FileStream fs)
                 {
-                    fsCopy = CFileIOHelper.CreateTmpFile(strFileName, strExtension, 1);
+                    fsCopy = CFileIOHelper.CreateTmpFile(strFileName, strExtension, 1024);
                     fs.CopyTo(fsCopy);
                 }, iTimeoutInMS);
                 if (EReadResult.read != eRet) return eRet;

@@ -98,8 +98,8 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
                 // Check if the file handle looks alright
                 if (null == m_fs)
                 {
-                    // Any stream that was opened is kept even if a later step throws. Then the
-                    // result stays as it was set, not error.
+                    // A stream that was opened is released again if a later step throws, and the
+                    // result is error.
                     eRet = EOpenResult.timeout;
                 }
                 else
@@ -107,8 +107,8 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
 
                     // Ensure the read/write pointer is at front
                     m_fs.Seek(0, SeekOrigin.Begin);
-                    // Perform delegate method call to read the nodes
-                    delegateReadNodes(m_fs);
+                    // Perform delegate method call to read the nodes, a created file has none
+                    if (EOpenResult.open == eRet) delegateReadNodes(m_fs);
 
 
                 }
@@ -116,6 +116,9 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
             
             catch (Exception)
             {
+                // Reading failed: release the file and report it
+                Close();
+                eRet = EOpenResult.error;
             }
             return eRet;
         }
