@@ -98,8 +98,7 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
                 // Check if the file handle looks alright
                 if (null == m_fs)
                 {
-                    // A stream that was opened is released again if a later step throws, and the
-                    // result is error.
+                    // No stream could be opened before the timeout
                     eRet = EOpenResult.timeout;
                 }
                 else
