@@ -70,8 +70,7 @@ namespace zalvero.Common.Components.Utilities.Storage
                 // Optional: Changed by guardian flag <CG>
                 if (Root.HasChangedByGuardian)
                 {
-                    Boolean bChangedByGuardian = Root.ChangedByGuardian;
-                    xml.WriteElementString("CG", bChangedByGuardian.ToString());
+                    xml.WriteElementString("CG", Root.ChangedByGuardian.ToString());
                 }
 
                 // Write measurement subnodes
@@ -89,8 +88,7 @@ namespace zalvero.Common.Components.Utilities.Storage
                             // Optional flag <CG>
                             if (pChild.HasChangedByGuardian)
                             {
-                                Boolean bChangedByGuardian = pChild.ChangedByGuardian;
-                                xml.WriteElementString("CG", bChangedByGuardian.ToString());
+                                xml.WriteElementString("CG", pChild.ChangedByGuardian.ToString());
                             }
 
 

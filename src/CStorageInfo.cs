@@ -106,29 +106,25 @@ namespace zalvero.Common.Components.Utilities.Storage
                 // Write changed by guardian flag <CG>
                 if (pNode.HasChangedByGuardian)
                 {
-                    Boolean bChangedByGuardian = pNode.ChangedByGuardian;
-                    pXTW.WriteElementString("CG", bChangedByGuardian.ToString());
+                    pXTW.WriteElementString("CG", pNode.ChangedByGuardian.ToString());
                 }
 
                 // Write node type <T>
                 if ( ENodeType.unknown != pNode.Type)
                 {
-                    Int32 iTypeValue = (Int32)pNode.Type;
-                    pXTW.WriteElementString("T", iTypeValue.ToString());
+                    pXTW.WriteElementString("T", ((Int32)pNode.Type).ToString());
                 }
 
                 // Write node Id <I>
                 if ( 0 <= iId)
                 {
-                    Int64 iIdValue = iId;
-                    pXTW.WriteElementString("I", iIdValue.ToString());
+                    pXTW.WriteElementString("I", iId.ToString());
                 }
 
                 // Write parent node Id <P>, a negative Id means no parent exists (root node)
                 if (0 <= iPId)
                 {
-                    Int64 iPIdValue = iPId;
-                    pXTW.WriteElementString("P", iPIdValue.ToString());
+                    pXTW.WriteElementString("P", iPId.ToString());
                 }
 
                 // An optional name, human readable <N>
@@ -146,8 +142,7 @@ namespace zalvero.Common.Components.Utilities.Storage
                 // Optional File access type <FA>
                 if ( pNode.HasFileAccessType )
                 {
-                    Int32 iTypeValue = (Int32)pNode.FileAccessType;
-                    pXTW.WriteElementString("FA", iTypeValue.ToString());
+                    pXTW.WriteElementString("FA", ((Int32)pNode.FileAccessType).ToString());
                 }
 
                 // Optional GUID <H>
@@ -159,15 +154,13 @@ namespace zalvero.Common.Components.Utilities.Storage
                 // Optional Starttime <S>
                 if ( pNode.HasStartTime )
                 {
-                    DateTime dt = pNode.StartTime;
-                    pXTW.WriteElementString("S", CStorageNode.StringFromDmTime(dt));
+                    pXTW.WriteElementString("S", CStorageNode.StringFromDmTime(pNode.StartTime));
                 }
 
                 // Optional Endtime <E>
                 if ( pNode.HasEndTime )
                 {
-                    DateTime dt = pNode.EndTime;
-                    pXTW.WriteElementString("E", CStorageNode.StringFromDmTime(dt));
+                    pXTW.WriteElementString("E", CStorageNode.StringFromDmTime(pNode.EndTime));
                 }
 
                 // Optional TriggerName <TN>
@@ -179,8 +172,7 @@ namespace zalvero.Common.Components.Utilities.Storage
                 // Optional TriggerEvent <TE>
                 if ( pNode.HasTriggerNumber )
                 {
-                    Int32 iTriggerEvent = pNode.TriggerNumber;
-                    pXTW.WriteElementString("TE", iTriggerEvent.ToString());
+                    pXTW.WriteElementString("TE", pNode.TriggerNumber.ToString());
                 }
                 // End Element <Nx>
                 pXTW.WriteEndElement();

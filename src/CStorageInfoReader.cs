@@ -35,16 +35,14 @@ namespace zalvero.Common.Components.Utilities.Storage
         public EReadResult CopyRead()
         {
             EReadResult eRead = EReadResult.error;
-            string strExtension_CopyReadTmpFile = Extension_CopyReadTmpFile;
-            eRead = Storage.Internal.CFileIORead.CopyRead(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), strExtension_CopyReadTmpFile, 40 );
+            eRead = Storage.Internal.CFileIORead.CopyRead(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), Extension_CopyReadTmpFile, 40 );
             return eRead;
         }
 
         public EReadResult CopyRead(int TimeoutInMS)
         {
             EReadResult eRead = EReadResult.error;
-            string strExtension_CopyReadTmpFile = Extension_CopyReadTmpFile;
-            eRead = Storage.Internal.CFileIORead.CopyRead(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), strExtension_CopyReadTmpFile, TimeoutInMS);
+            eRead = Storage.Internal.CFileIORead.CopyRead(m_strFileName, new Internal.ReadWriteNodes(ReadNodes), Extension_CopyReadTmpFile, TimeoutInMS);
             return eRead;
         }
 
