@@ -113,7 +113,7 @@ namespace zalvero.Common.Components.Utilities.Storage
         {
 	        DmTime cDmTime = new DmTime();
 	        cDmTime.DTValue = cDateTime;
-	        double fZalveroTime = (double)cDmTime.Value;
+	        double fZalveroTime = cDmTime.Value;
 	        // Nine decimals. The comma replacement forces a '.' decimal separator when the current
 	        // culture uses a comma, so DmTimeFromString can read the value back with the invariant
 	        // culture.

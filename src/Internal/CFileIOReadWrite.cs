@@ -168,7 +168,7 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
                 try
                 {
                     m_fs.Close();
-                    ((IDisposable)m_fs).Dispose();
+                    m_fs.Dispose();
                 }
                 catch (Exception)
                 {

@@ -11,10 +11,7 @@ namespace zalvero.Common.Components.Utilities.Time
         {
             if( null != m_hModule)
             {
-                fixed(Int32* p = &m_lpProc_GetSystemTimePreciseAsFileTime) 
-                {
-                    *p = 0;
-                }
+                m_lpProc_GetSystemTimePreciseAsFileTime = 0;
                 Module1.FreeLibrary(m_hModule);
                 m_hModule = null;
             }
@@ -31,10 +28,7 @@ namespace zalvero.Common.Components.Utilities.Time
             {
                 if( null != m_hModule)
                 {
-                    fixed(Int32* p = &m_lpProc_GetSystemTimePreciseAsFileTime) 
-                    {
-                        *p = 0;
-                    }
+                    m_lpProc_GetSystemTimePreciseAsFileTime = 0;
                     Module1.FreeLibrary(m_hModule);
                     m_hModule = null;
                 }
