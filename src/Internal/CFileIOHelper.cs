@@ -8,7 +8,7 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
     class CFileIOHelper
     {
         // Create a file for temporary use
-        public static FileStream CreateTmpFile(String strBaseFileName, String strExtension, Int32 nTrails)
+        public static FileStream CreateTmpFile(String strBaseFileName, String strExtension, Int32 nTrials)
         {
             FileStream fs = null;
 
@@ -43,7 +43,7 @@ namespace zalvero.Common.Components.Utilities.Storage.Internal
 
             }
             // Well, tried hard enough...
-            while (nTrails > ++nPostIdx);
+            while (nTrials > ++nPostIdx);
 
             return fs;
         }
